@@ -3,8 +3,18 @@ using GoogleMobileAds.Api;
 
 public class AdsAdMob
 {
+    // The rewarded video is one object for the whole app, so its handlers are hooked once, here.
     public void Awake()
     {
+        MobileAds.Initialize(Config.ADMOB_ID_APP);
+        RewardBasedVideoAd rewardBasedVideoAd = RewardBasedVideoAd.Instance;
+        rewardBasedVideoAd.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardBasedVideoAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideoAd.OnAdOpening += HandleRewardBasedVideoOpened;
+        rewardBasedVideoAd.OnAdStarted += HandleRewardBasedVideoStarted;
+        rewardBasedVideoAd.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideoAd.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardBasedVideoAd.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
     }
     public BannerView bannerView;
     public InterstitialAd interstitial;
@@ -12,19 +22,34 @@ public class AdsAdMob
 
     public void RequestRewardBasedVideo()
     {
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.LoadAd(CreateAdRequest(), Config.ADMOB_REWARD);
     }
 
     private AdRequest CreateAdRequest()
     {
-        return null;
+        return new AdRequest.Builder().Build();
     }
     public bool ShowRewardBasedVideo()
     {
+        if (rewardBasedVideo != null && rewardBasedVideo.IsLoaded())
+        {
+            rewardBasedVideo.Show();
+            return true;
+        }
+        RequestRewardBasedVideo();
         return false;
     }
 
     public void RequestBanner()
     {
+        bannerView = new BannerView(Config.ADMOB_BANNER, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView.OnAdLoaded += HandleAdLoaded;
+        bannerView.OnAdFailedToLoad += HandleAdFailedToLoad;
+        bannerView.OnAdOpening += HandleAdOpened;
+        bannerView.OnAdClosed += HandleAdClosed;
+        bannerView.OnAdLeavingApplication += HandleAdLeftApplication;
+        bannerView.LoadAd(CreateAdRequest());
     }
 
     public void HideBanner()
@@ -34,6 +59,12 @@ public class AdsAdMob
     }
     public bool ShowBanner()
     {
+        if (bannerView != null)
+        {
+            bannerView.Show();
+            return true;
+        }
+        RequestBanner();
         return false;
     }
     public void DestroyBanner()
@@ -43,9 +74,22 @@ public class AdsAdMob
 
     public void RequestInterstitial()
     {
+        interstitial = new InterstitialAd(Config.ADMOB_FULL);
+        interstitial.OnAdLoaded += HandleInterstitialLoaded;
+        interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
+        interstitial.OnAdOpening += HandleInterstitialOpened;
+        interstitial.OnAdClosed += HandleInterstitialClosed;
+        interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
+        interstitial.LoadAd(CreateAdRequest());
     }
     public bool ShowInterstitial()
     {
+        if (interstitial != null && interstitial.IsLoaded())
+        {
+            interstitial.Show();
+            return true;
+        }
+        RequestInterstitial();
         return false;
     }
 
@@ -65,6 +109,10 @@ public class AdsAdMob
 
     public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)
     {
+        if (AdsManager.OnStartBasedVideo != null)
+        {
+            AdsManager.OnStartBasedVideo();
+        }
     }
 
     public void HandleRewardBasedVideoStarted(object sender, System.EventArgs args)
@@ -81,6 +129,10 @@ public class AdsAdMob
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
+        if (AdsManager.OnRewardBasedVideo != null)
+        {
+            AdsManager.OnRewardBasedVideo();
+        }
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, System.EventArgs args)

@@ -16,6 +16,8 @@ public class AdsFacebook
     public bool isLoadedReward;
     public void RequestBanner()
     {
+        adView = new AdView(Config.FB_BANNER, AdSize.BANNER_HEIGHT_50);
+        adView.LoadAd();
     }
 
     public void HideBanner()
@@ -30,23 +32,68 @@ public class AdsFacebook
 
     public bool ShowBanner()
     {
+        if (adView)
+        {
+            currentAdViewPosition = AdPosition.BOTTOM;
+            return adView.Show(AdPosition.BOTTOM);
+        }
+        RequestBanner();
         return false;
     }
 
     public void RequestInterstitial()
     {
+        isLoadedFull = false;
+        interstitialAd = new InterstitialAd(Config.FB_FULL);
+        interstitialAd.InterstitialAdDidLoad += () => { isLoadedFull = true; };
+        interstitialAd.LoadAd();
     }
 
     public bool ShowInterstitial()
     {
-        return true;
+        if (isLoadedFull)
+        {
+            isLoadedFull = false;
+            return interstitialAd.Show();
+        }
+        RequestInterstitial();
+        return false;
     }
 
     public void RequestRewardAD()
     {
+        isLoadedReward = false;
+        rewardAd = new InterstitialAd(Config.FB_REWARD);
+        rewardAd.InterstitialAdDidLoad += () => { isLoadedReward = true; };
+        rewardAd.InterstitialAdWillLogImpression += () =>
+        {
+            if (AdsManager.OnStartBasedVideo != null)
+            {
+                AdsManager.OnStartBasedVideo();
+            }
+        };
+        // The ad is watched to its end when it closes.
+        rewardAd.InterstitialAdDidClose += () =>
+        {
+            if (AdsManager.OnRewardBasedVideo != null)
+            {
+                AdsManager.OnRewardBasedVideo();
+            }
+            if (AdsManager.OnCloseBasedVideo != null)
+            {
+                AdsManager.OnCloseBasedVideo();
+            }
+        };
+        rewardAd.LoadAd();
     }
     public bool ShowRewardAD()
     {
-        return true;
+        if (isLoadedReward)
+        {
+            isLoadedReward = false;
+            return rewardAd.Show();
+        }
+        RequestRewardAD();
+        return false;
     }
 }

@@ -33,7 +33,7 @@ public class BoxController : MonoBehaviour
     }
     private void Update()
     {
-        if (Singleton<Snake>.Instance.stateSnake != GameState.STATE_LOADING)
+        if (Singleton<Snake>.Instance.stateSnake != StateSnake.Alive)
         {
             return;
         }

@@ -4,7 +4,7 @@ public class CameraController : MonoBehaviour
 {
     private void LateUpdate()
     {
-        if (Singleton<Snake>.Instance.stateSnake != GameState.STATE_LOADING)
+        if (Singleton<Snake>.Instance.stateSnake != StateSnake.Alive)
         {
             return;
         }

@@ -23,4 +23,8 @@ public class Config{
     public static string PLATFORM = "ANDROID";
     public static string LEADER_ID = "com.snake.freemobile.space.highscore";
 
+    public static string SOUND_GET_STAR = "GetStar";
+    public static int RATE_STARS = 5;
+    public static string KEY_STARS = "Stars";
+
 }

@@ -153,6 +153,10 @@ public class GameManager : Singleton<GameManager>
     public void ShowReward()
     {
         Singleton<AudioManager>.Instance.Play("ClickButton");
+        AdsManager.OnRewardBasedVideo = OnRewardBasedVideo;
+        AdsManager.OnStartBasedVideo = OnStartBasedVideo;
+        AdsManager.OnCloseBasedVideo = OnCloseBasedVideo;
+        Singleton<AdsManager>.Instance.ShowRewardedVideo();
     }
     private void OnRewardBasedVideo()
     {
@@ -181,8 +185,7 @@ public class GameManager : Singleton<GameManager>
     {
         stars++;
         textStars.text = "" + stars;
-        // Every collected star is saved at once. Stars spent on power-ups are not saved here, so a
-        // refund can happen unless something else persists the spend.
+        // Every collected star is saved at once, as are the stars spent on power-ups.
         PlayerPrefs.SetInt("Stars", stars);
     }
     private void GetScore()
@@ -204,6 +207,7 @@ public class GameManager : Singleton<GameManager>
             this.PostEvent(EventID.OnClickRocket);
             stars -= 30;
             textStars.text = "" + stars;
+            PlayerPrefs.SetInt("Stars", stars);
         }
     }
     public void ClickBoomb()
@@ -213,6 +217,7 @@ public class GameManager : Singleton<GameManager>
             this.PostEvent(EventID.OnClickBoomb);
             stars -= 50;
             textStars.text = "" + stars;
+            PlayerPrefs.SetInt("Stars", stars);
         }
     }
     public void ClickPower()
@@ -222,6 +227,7 @@ public class GameManager : Singleton<GameManager>
             this.PostEvent(EventID.OnClickPower);
             stars -= 70;
             textStars.text = "" + stars;
+            PlayerPrefs.SetInt("Stars", stars);
         }
     }
     public void HideListImageButton()

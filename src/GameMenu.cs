@@ -168,6 +168,8 @@ public class GameMenu : Singleton<GameMenu>
     }
     public void ShowRewardBasedVideo()
     {
+        AdsManager.OnRewardBasedVideo = OnRewardBasedVideo;
+        AdsManager.Instance.ShowRewardedVideo();
     }
     private void OnRewardBasedVideo()
     {
@@ -259,11 +261,12 @@ public class GameMenu : Singleton<GameMenu>
     }
     public void ShowBuyInApp()
     {
-        
+        AudioManager.Instance.Play("ClickButton");
+        panelBuyInApp.SetActive(true);
     }
     public void BuyInApp()
     {
-        
+        IAPManager.Instance.BuyInApp(textBuyInApp.text);
     }
     /// <summary>
     /// Saves the new balance at once so a crash doesn't lose bought stars.

@@ -109,6 +109,8 @@ public class ScrollviewInApp : Singleton<ScrollviewInApp>
     }
     public void GoToButton(int buttonIndex)
     {
+        targetNearestButton = true;
+        minButtonNum = buttonIndex;
     }
     private void MessageSung(int bttnIndex)
     {

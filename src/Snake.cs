@@ -1,4 +1,5 @@
 using System;
+using EventFramework;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -6,7 +6,7 @@ public class Stars : MonoBehaviour
     private bool checkMovingSnake = false;
     private void Update()
     {
-        if (Singleton<Snake>.Instance.stateSnake != GameState.STATE_LOADING)
+        if (Singleton<Snake>.Instance.stateSnake != StateSnake.Alive)
         {
             return;
         }

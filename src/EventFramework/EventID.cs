@@ -1,0 +1,11 @@
+namespace EventFramework
+{
+	public enum EventID
+	{
+		OnClickRocket,
+		OnClickBoomb,
+		OnClickPower,
+		OnTriggerStars,
+		OnTriggerScore
+	}
+}

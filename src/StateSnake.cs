@@ -1,0 +1,5 @@
+public enum StateSnake
+{
+    Alive,
+    Death
+}

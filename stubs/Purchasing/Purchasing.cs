@@ -1,0 +1,197 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): a store whose billing answers unpaid unless a test approved the purchase; no network.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+    }
+
+    public interface IExtensionProvider
+    {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public interface IStoreExtension { }
+
+    public interface IAppleExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    public enum ProductType { Consumable, NonConsumable, Subscription }
+
+    public enum PurchaseProcessingResult { Complete, Pending }
+
+    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
+        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+    }
+
+    public class ProductDefinition
+    {
+        public string id;
+        internal ProductType type;
+    }
+
+    public class Product
+    {
+        public ProductDefinition definition;
+        public bool availableToPurchase;
+    }
+
+    public class ProductCollection
+    {
+        internal readonly List<Product> all = new List<Product>();
+
+        /// <summary>The product with this id, or null when unknown.</summary>
+        public Product WithID(string id)
+        {
+            foreach (Product p in all)
+                if (p.definition != null && p.definition.id == id) return p;
+            return null;
+        }
+    }
+
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct;
+    }
+
+    public interface IPurchasingModule { }
+
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
+        StandardPurchasingModule() { }
+
+        public static StandardPurchasingModule Instance() { return instance; }
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
+
+        ConfigurationBuilder() { }
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        /// <summary>Adds a product to sell; a repeated id is kept once.</summary>
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            if (!definitions.Exists(d => d.id == id))
+                definitions.Add(new ProductDefinition { id = id, type = type });
+            return this;
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        static readonly Dictionary<string, int> approvals = new Dictionary<string, int>();
+        static int generation = -1;
+
+        /// <summary>Approvals last one engine lifetime: a reset forgets unused ones.</summary>
+        static void Fresh()
+        {
+            if (generation == World.generation) return;
+            generation = World.generation;
+            approvals.Clear();
+        }
+
+        /// <summary>Connects to the store at once: OnInitialized with the added products (all on sale), or OnInitializeFailed(NoProductsAvailable) when none were added.</summary>
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            if (listener == null) throw new ArgumentNullException(nameof(listener));
+            if (builder == null || builder.definitions.Count == 0)
+            {
+                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                return;
+            }
+            var controller = new StoreController(listener);
+            foreach (ProductDefinition d in builder.definitions)
+                controller.products.all.Add(new Product
+                {
+                    definition = new ProductDefinition { id = d.id, type = d.type },
+                    availableToPurchase = true
+                });
+            listener.OnInitialized(controller, new ExtensionProvider());
+        }
+
+        /// <summary>
+        /// For tests only (no such call in the real store): lets the next purchase of this product
+        /// be paid. Each approval is used up by one purchase; without one, billing declines.
+        /// </summary>
+        public static void ApprovePurchase(string productId)
+        {
+            Fresh();
+            approvals.TryGetValue(productId, out int n);
+            approvals[productId] = n + 1;
+        }
+
+        internal static bool TakeApproval(string productId)
+        {
+            Fresh();
+            if (productId == null || !approvals.TryGetValue(productId, out int n) || n == 0) return false;
+            if (n == 1) approvals.Remove(productId); else approvals[productId] = n - 1;
+            return true;
+        }
+
+        sealed class StoreController : IStoreController
+        {
+            readonly IStoreListener listener;
+            readonly ProductCollection collection = new ProductCollection();
+
+            public StoreController(IStoreListener listener) { this.listener = listener; }
+
+            public ProductCollection products { get { return collection; } }
+
+            /// <summary>Bills at once: ProcessPurchase when a test approved it, else OnPurchaseFailed(PaymentDeclined). A product whose id is not on sale here fails with ProductUnavailable.</summary>
+            public void InitiatePurchase(Product product)
+            {
+                Product known = product == null || product.definition == null ? null : collection.WithID(product.definition.id);
+                if (known == null || !known.availableToPurchase)
+                {
+                    listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
+                    return;
+                }
+                if (TakeApproval(known.definition.id))
+                    listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = known });
+                else
+                    listener.OnPurchaseFailed(known, PurchaseFailureReason.PaymentDeclined);
+            }
+        }
+
+        sealed class ExtensionProvider : IExtensionProvider
+        {
+            public T GetExtension<T>() where T : IStoreExtension
+            {
+                object apple = new AppleExtensions();
+                return apple is T found ? found : default(T);
+            }
+        }
+
+        /// <summary>No earlier purchases are kept anywhere, so a restore finds nothing and succeeds.</summary>
+        sealed class AppleExtensions : IAppleExtensions
+        {
+            public void RestoreTransactions(Action<bool> callback) { callback?.Invoke(true); }
+        }
+    }
+}
