@@ -12,36 +12,18 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static string gameId;
-        static int generation = -1;
+        static bool initialized;
 
-        /// <summary>The SDK state lasts one engine lifetime: a reset forgets the initialization.</summary>
-        static void Fresh()
-        {
-            if (generation == World.generation) return;
-            generation = World.generation;
-            gameId = null;
-        }
+        /// <summary>Ads load at once, so every placement is ready once initialized.</summary>
+        public static void Initialize(string gameId) { initialized = true; }
 
-        /// <summary>Initializes with a game id; ads load at once, so every placement is then ready. An empty id initializes nothing.</summary>
-        public static void Initialize(string gameId)
-        {
-            Fresh();
-            if (!string.IsNullOrEmpty(gameId)) Advertisement.gameId = gameId;
-        }
-
-        /// <summary>Ready once initialized.</summary>
-        public static bool IsReady(string placementId)
-        {
-            Fresh();
-            return gameId != null;
-        }
+        public static bool IsReady(string placementId) { return initialized; }
 
         /// <summary>When ready: plays the placement to the end and calls back Finished; else calls back Failed.</summary>
         public static void Show(string placementId, ShowOptions showOptions = null)
         {
             Action<ShowResult> callback = showOptions == null ? null : showOptions.resultCallback;
-            if (!IsReady(placementId))
+            if (!initialized)
             {
                 callback?.Invoke(ShowResult.Failed);
                 return;

@@ -9,19 +9,11 @@ namespace AudienceNetwork
 
     public class AdView
     {
-        internal readonly string placementId;
-        internal readonly AdSize size;
         internal bool loaded;
-        /// <summary>Where the banner sits: y pixels from the top, or NaN when not placed.</summary>
-        internal double y = double.NaN;
 
         public event Action AdViewDidLoad;
 
-        public AdView(string placementId, AdSize size)
-        {
-            this.placementId = placementId;
-            this.size = size;
-        }
+        public AdView(string placementId, AdSize size) { }
 
         /// <summary>Loads at once and raises AdViewDidLoad.</summary>
         public void LoadAd()
@@ -34,7 +26,6 @@ namespace AudienceNetwork
         public bool Show(AdPosition position)
         {
             if (!loaded) return false;
-            y = position == AdPosition.BOTTOM ? UnityEngine.Screen.height - Height() : 0;
             Console.WriteLine("ad: Facebook banner shown");
             return true;
         }
@@ -43,15 +34,9 @@ namespace AudienceNetwork
         public bool Show(double y)
         {
             if (!loaded) return false;
-            this.y = y;
             if (y >= 0 && y < UnityEngine.Screen.height)
                 Console.WriteLine("ad: Facebook banner shown");
             return true;
-        }
-
-        int Height()
-        {
-            return size == AdSize.BANNER_HEIGHT_90 ? 90 : size == AdSize.RECTANGLE_HEIGHT_250 ? 250 : 50;
         }
 
         /// <summary>True when the view exists.</summary>
@@ -60,12 +45,11 @@ namespace AudienceNetwork
 
     public class InterstitialAd
     {
-        internal readonly string placementId;
         internal bool loaded;
 
         public event Action InterstitialAdDidLoad, InterstitialAdWillLogImpression, InterstitialAdDidClose;
 
-        public InterstitialAd(string placementId) { this.placementId = placementId; }
+        public InterstitialAd(string placementId) { }
 
         /// <summary>Loads at once and raises InterstitialAdDidLoad.</summary>
         public void LoadAd()

@@ -5,9 +5,8 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        internal static string appId;
-
-        public static void Initialize(string appId) { MobileAds.appId = appId; }
+        // There is no ad service to start here.
+        public static void Initialize(string appId) { }
     }
 
     public class AdRequest
@@ -20,11 +19,8 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        internal readonly string name;
-        AdSize(string name) { this.name = name; }
-
-        public static readonly AdSize SmartBanner = new AdSize("SmartBanner");
-        public static readonly AdSize Banner = new AdSize("Banner");
+        public static readonly AdSize SmartBanner = new AdSize();
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public enum AdPosition { Top, Bottom }
@@ -42,20 +38,12 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        internal readonly string adUnitId;
-        internal readonly AdSize adSize;
-        internal readonly AdPosition position;
-        internal bool loaded, visible, destroyed;
+        internal bool loaded, destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            this.adUnitId = adUnitId;
-            this.adSize = adSize;
-            this.position = position;
-        }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
         /// <summary>Loads at once and raises OnAdLoaded; a destroyed banner loads nothing.</summary>
         public void LoadAd(AdRequest request)
@@ -69,24 +57,23 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             if (destroyed || !loaded) return;
-            visible = true;
             Console.WriteLine("ad: AdMob banner shown");
         }
 
-        public void Hide() { visible = false; }
+        // Nothing is drawn here, so a hidden banner looks as a shown one.
+        public void Hide() { }
 
-        public void Destroy() { destroyed = true; loaded = visible = false; }
+        public void Destroy() { destroyed = true; loaded = false; }
     }
 
     public class InterstitialAd
     {
-        internal readonly string adUnitId;
         internal bool loaded, destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        public InterstitialAd(string adUnitId) { }
 
         /// <summary>Loads at once and raises OnAdLoaded; a destroyed ad loads nothing.</summary>
         public void LoadAd(AdRequest request)
@@ -130,7 +117,6 @@ namespace GoogleMobileAds.Api
             }
         }
 
-        internal string adUnitId;
         internal bool loaded;
 
         RewardBasedVideoAd() { }
@@ -142,7 +128,6 @@ namespace GoogleMobileAds.Api
         /// <summary>Loads at once and raises OnAdLoaded.</summary>
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            this.adUnitId = adUnitId;
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }

@@ -45,7 +45,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id;
-        internal ProductType type;
     }
 
     public class Product
@@ -94,44 +93,23 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        /// <summary>Adds a product to sell; a repeated id is kept once.</summary>
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            if (!definitions.Exists(d => d.id == id))
-                definitions.Add(new ProductDefinition { id = id, type = type });
+            definitions.Add(new ProductDefinition { id = id });
             return this;
         }
     }
 
     public static class UnityPurchasing
     {
-        static readonly Dictionary<string, int> approvals = new Dictionary<string, int>();
-        static int generation = -1;
+        static readonly List<string> approvals = new List<string>();
 
-        /// <summary>Approvals last one engine lifetime: a reset forgets unused ones.</summary>
-        static void Fresh()
-        {
-            if (generation == World.generation) return;
-            generation = World.generation;
-            approvals.Clear();
-        }
-
-        /// <summary>Connects to the store at once: OnInitialized with the added products (all on sale), or OnInitializeFailed(NoProductsAvailable) when none were added.</summary>
+        /// <summary>Connects to the store at once: OnInitialized with the added products, all on sale.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (listener == null) throw new ArgumentNullException(nameof(listener));
-            if (builder == null || builder.definitions.Count == 0)
-            {
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
-            var controller = new StoreController(listener);
+            StoreController controller = new StoreController(listener);
             foreach (ProductDefinition d in builder.definitions)
-                controller.products.all.Add(new Product
-                {
-                    definition = new ProductDefinition { id = d.id, type = d.type },
-                    availableToPurchase = true
-                });
+                controller.products.all.Add(new Product { definition = d, availableToPurchase = true });
             listener.OnInitialized(controller, new ExtensionProvider());
         }
 
@@ -139,20 +117,7 @@ namespace UnityEngine.Purchasing
         /// For tests only (no such call in the real store): lets the next purchase of this product
         /// be paid. Each approval is used up by one purchase; without one, billing declines.
         /// </summary>
-        public static void ApprovePurchase(string productId)
-        {
-            Fresh();
-            approvals.TryGetValue(productId, out int n);
-            approvals[productId] = n + 1;
-        }
-
-        internal static bool TakeApproval(string productId)
-        {
-            Fresh();
-            if (productId == null || !approvals.TryGetValue(productId, out int n) || n == 0) return false;
-            if (n == 1) approvals.Remove(productId); else approvals[productId] = n - 1;
-            return true;
-        }
+        public static void ApprovePurchase(string productId) { approvals.Add(productId); }
 
         sealed class StoreController : IStoreController
         {
@@ -163,19 +128,13 @@ namespace UnityEngine.Purchasing
 
             public ProductCollection products { get { return collection; } }
 
-            /// <summary>Bills at once: ProcessPurchase when a test approved it, else OnPurchaseFailed(PaymentDeclined). A product whose id is not on sale here fails with ProductUnavailable.</summary>
+            /// <summary>Bills at once: ProcessPurchase when a test approved it, else OnPurchaseFailed(PaymentDeclined).</summary>
             public void InitiatePurchase(Product product)
             {
-                Product known = product == null || product.definition == null ? null : collection.WithID(product.definition.id);
-                if (known == null || !known.availableToPurchase)
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                    return;
-                }
-                if (TakeApproval(known.definition.id))
-                    listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = known });
+                if (approvals.Remove(product.definition.id))
+                    listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
                 else
-                    listener.OnPurchaseFailed(known, PurchaseFailureReason.PaymentDeclined);
+                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
         }
 
@@ -191,7 +150,7 @@ namespace UnityEngine.Purchasing
         /// <summary>No earlier purchases are kept anywhere, so a restore finds nothing and succeeds.</summary>
         sealed class AppleExtensions : IAppleExtensions
         {
-            public void RestoreTransactions(Action<bool> callback) { callback?.Invoke(true); }
+            public void RestoreTransactions(Action<bool> callback) { callback(true); }
         }
     }
 }

@@ -158,8 +158,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-
         // What the screen text shows of this component, or null.
         internal virtual string Describe() { return null; }
     }
