@@ -75,8 +75,8 @@ public class PlayTests : GameTest
         snake.transform.position = new Vector3(0, 60, -4);
         Run("wait 0.1");
         Assert.Equal(5f, Field(snake, "speedDefault"));
-        snake.transform.position = new Vector3(0, 76, -4);
-        Run("wait 0.5");
+        snake.transform.position = new Vector3(0, 74, -4);
+        Run("wait 0.2");
         Assert.Equal(6f, Field(snake, "speedDefault"));
         snake.transform.position = new Vector3(0, 204, -4);
         Run("wait 0.1");
