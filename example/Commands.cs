@@ -60,9 +60,11 @@ public static class Commands
     }
 
     // A UI button's press: the public method on the active object of that script type, then the
-    // rest of the frame.
+    // rest of the frame; an exception is reported as Unity's console would.
     static string Click(string target, string arg)
     {
+        // Pressed in a frame of its own, after the scripts of a new scene have started.
+        Host.Frame(FrameTime);
         int dot = target.LastIndexOf('.');
         Type type = typeof(GameMenu).Assembly.GetType(target.Substring(0, dot));
         UnityEngine.Object owner = type == null ? null : UnityEngine.Object.FindObjectOfType(type);
@@ -71,7 +73,14 @@ public static class Commands
         if (method == null) return "no method " + target + "\n";
         object[] args = method.GetParameters().Length == 0 ? null
             : new object[] { int.TryParse(arg, out int number) ? number : (object)arg };
-        method.Invoke(owner, args);
+        try
+        {
+            method.Invoke(owner, args);
+        }
+        catch (TargetInvocationException e)
+        {
+            Console.Error.WriteLine(e.InnerException);
+        }
         Host.Frame(FrameTime);
         return null;
     }

@@ -66,17 +66,19 @@ namespace GoogleMobileAds.Api
         public void Destroy() { destroyed = true; loaded = false; }
     }
 
-    public class InterstitialAd
+    // What the interstitial and the rewarded video share: loading at once, and showing once loaded.
+    public abstract class FullScreenAd
     {
+        readonly string kind;
         internal bool loaded, destroyed;
+
+        internal FullScreenAd(string kind) { this.kind = kind; }
 
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId) { }
-
         /// <summary>Loads at once and raises OnAdLoaded; a destroyed ad loads nothing.</summary>
-        public void LoadAd(AdRequest request)
+        internal void Load()
         {
             if (destroyed) return;
             loaded = true;
@@ -85,20 +87,30 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
-        /// <summary>Only when loaded: shows it once (no longer loaded), raising OnAdOpening then OnAdClosed.</summary>
+        /// <summary>Only when loaded: shows it once (no longer loaded), raising OnAdOpening, a video's OnAdRewarded, then OnAdClosed.</summary>
         public void Show()
         {
             if (!loaded) return;
             loaded = false;
-            Console.WriteLine("ad: AdMob interstitial shown");
+            Console.WriteLine("ad: AdMob " + kind + " shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+            Rewarded();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        internal virtual void Rewarded() { }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("interstitial") { }
+
+        public void LoadAd(AdRequest request) { Load(); }
 
         public void Destroy() { destroyed = true; loaded = false; }
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
         static RewardBasedVideoAd instance;
         static int instanceGeneration;
@@ -117,32 +129,13 @@ namespace GoogleMobileAds.Api
             }
         }
 
-        internal bool loaded;
+        RewardBasedVideoAd() : base("rewarded") { }
 
-        RewardBasedVideoAd() { }
-
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
 
-        /// <summary>Loads at once and raises OnAdLoaded.</summary>
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
+        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
-        public bool IsLoaded() { return loaded; }
-
-        /// <summary>Only when loaded: plays it once (no longer loaded), raising OnAdOpening, OnAdRewarded (1 "coins"), OnAdClosed.</summary>
-        public void Show()
-        {
-            if (!loaded) return;
-            loaded = false;
-            Console.WriteLine("ad: AdMob rewarded shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
+        internal override void Rewarded() { OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 }); }
     }
 }
