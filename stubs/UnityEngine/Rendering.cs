@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine (UnityEngine, UnityEngine.UI): sprites, textures, the camera, the
 // screen, sound sources and UI elements. Not Unity: nothing is drawn or heard; the screen is text.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -138,9 +139,10 @@ namespace UnityEngine.UI
 
         internal override string Describe()
         {
-            string info = fillAmount < 1 ? "fill " + fillAmount.ToString("0.00") : null;
-            if (sprite != null) info = (info == null ? "" : info + " ") + ("sprite " + sprite.name + " " + sprite.rect.width + "x" + sprite.rect.height).Replace("  ", " ");
-            return info;
+            string[] parts = { fillAmount < 1 ? "fill " + fillAmount.ToString("0.00") : null, sprite == null ? null : "sprite",
+                sprite == null ? null : sprite.name, sprite == null ? null : sprite.rect.width + "x" + sprite.rect.height };
+            string info = string.Join(" ", parts.Where(p => !string.IsNullOrEmpty(p)));
+            return info.Length == 0 ? null : info;
         }
     }
 }

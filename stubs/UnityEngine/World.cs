@@ -87,7 +87,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (MonoBehaviour b in Behaviours())
-                if (b.started && Live(b) && Find(b.GetType(), message) != null) Send(b, message);
+                if (b.started && Live(b)) Send(b, message);
         }
 
         internal static void Frame(float dt)
@@ -123,9 +123,9 @@ namespace UnityEngine
             }
             foreach (Call call in routines.ToArray())
             {
+                if (Live(call.owner) && call.at > Time.time) continue;
                 routines.Remove(call);
-                if (Live(call.owner) && call.at <= Time.time) Resume(call.owner, (IEnumerator)call.work);
-                else if (Live(call.owner)) routines.Add(call);
+                if (Live(call.owner)) Resume(call.owner, (IEnumerator)call.work);
             }
             Each("LateUpdate");
             Camera.Visibility();

@@ -31,6 +31,11 @@ public class PlayTests : GameTest
         return ((Dictionary<int, List<GameObject>>)Field(Find<ObjectPools>(), "pools"))[index];
     }
 
+    static int ActiveBoxes(GameObject row)
+    {
+        return Enumerable.Range(0, 5).Count(i => row.transform.GetChild(i).gameObject.activeSelf);
+    }
+
     void Die()
     {
         BoxAhead().indext = 10;
@@ -163,7 +168,7 @@ public class PlayTests : GameTest
         GameObject row = Find<StyleBoxFull>().gameObject;
         Spawn(7);
         Run("wait 0.3");
-        Assert.Equal(0, Enumerable.Range(0, 5).Count(i => row.transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(0, ActiveBoxes(row));
         Spawn(11);
         Run("wait 0.3");
         Assert.Equal(7.5f, Field(snake, "speed"));
@@ -182,7 +187,7 @@ public class PlayTests : GameTest
         Assert.Contains("Rocket(Clone)", Screen);
         Assert.Matches("Cooldown \\| fill 0\\.9", Screen);
         Run("click GameManager.ClickBoomb", "wait 0.1");
-        Assert.Equal(0, Enumerable.Range(0, 5).Count(i => row.transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(0, ActiveBoxes(row));
         Run("click GameManager.ClickPower", "wait 0.1");
         Assert.Equal(7.5f, Field(snake, "speed"));
         Assert.Contains("TextStars | \"10\"", Screen);
