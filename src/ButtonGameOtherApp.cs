@@ -32,10 +32,11 @@ public class ButtonGameOtherApp : MonoBehaviour
 
 	private void Start()
 	{
-		// The cache file name is the Base64 of the image URL, so each URL maps to one file.
+		// The cache file name is the Base64 of the image URL, '/' written as '_' to keep it one
+		// file name, so each URL maps to one file.
 		// LoadImage builds the same name.
 		byte[] bytes = Encoding.UTF8.GetBytes(this.image);
-		string text = Convert.ToBase64String(bytes);
+		string text = Convert.ToBase64String(bytes).Replace('/', '_');
 		string text2 = Application.persistentDataPath + this.folder + "/" + text;
 		if (!File.Exists(text2))
 		{
@@ -50,7 +51,7 @@ public class ButtonGameOtherApp : MonoBehaviour
 
 	private IEnumerator LoadImage(string image)
 	{
-		UnityWebRequest www = UnityWebRequest.Get(image);
+		using UnityWebRequest www = UnityWebRequest.Get(image);
 		yield return www.SendWebRequest();
 		// On failure nothing is saved and the button keeps its current sprite.
 		if (www.isNetworkError || www.isHttpError)
@@ -59,7 +60,7 @@ public class ButtonGameOtherApp : MonoBehaviour
 		else
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(image);
-			string text = Convert.ToBase64String(bytes);
+			string text = Convert.ToBase64String(bytes).Replace('/', '_');
 			string text2 = Application.persistentDataPath + this.folder + "/" + text;
 			if (!Directory.Exists(Application.persistentDataPath + this.folder))
 			{

@@ -56,7 +56,7 @@ public class DialogManager : Singleton<DialogManager>
 			Config.GAMEID,
 			Config.VERSION
 		});
-		UnityWebRequest www = UnityWebRequest.Get(url);
+		using UnityWebRequest www = UnityWebRequest.Get(url);
 		yield return www.SendWebRequest();
 		if (!www.isNetworkError && !www.isHttpError)
 		{
@@ -80,7 +80,7 @@ public class DialogManager : Singleton<DialogManager>
 			if (linkAds.Length > 0 && imageAds.Length > 0)
 			{
 				// Same Base64-of-URL naming that LoadImage uses for the file it writes.
-				string text2 = Convert.ToBase64String(Encoding.UTF8.GetBytes(imageAds));
+				string text2 = Convert.ToBase64String(Encoding.UTF8.GetBytes(imageAds)).Replace('/', '_');
 				string path = Application.persistentDataPath + this.folder + "/" + text2;
 				PlayerPrefs.SetString(this.LINK_ADS, linkAds);
 				// The name is stored before the download finishes. ReadImage checks File.Exists,
@@ -97,7 +97,7 @@ public class DialogManager : Singleton<DialogManager>
 
 	private IEnumerator LoadImage(string image, string linkUrl)
 	{
-		UnityWebRequest www = UnityWebRequest.Get(image);
+		using UnityWebRequest www = UnityWebRequest.Get(image);
 		yield return www.SendWebRequest();
 		// On failure no file is written.
 		if (www.isNetworkError || www.isHttpError)
@@ -106,7 +106,7 @@ public class DialogManager : Singleton<DialogManager>
 		else
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(image);
-			string pngTitle = Convert.ToBase64String(bytes);
+			string pngTitle = Convert.ToBase64String(bytes).Replace('/', '_');
 			string fullName = Application.persistentDataPath + this.folder + "/" + pngTitle;
 			if (!Directory.Exists(Application.persistentDataPath + this.folder))
 			{

@@ -45,6 +45,7 @@ public class StyleBoxFull : MonoBehaviour
             int index = Random.Range(0, list.Count);
             Singleton<ObjectPools>.Instance.GetPooledObject(21, transform.GetChild(list[index]).transform.position, Quaternion.identity);
             Singleton<ObjectPools>.Instance.Deactivate(transform.GetChild(list[index]).gameObject);
+            list.RemoveAt(index);
         }
         int indexBox = Random.Range(0, list.Count);
         if ((Singleton<Snake>.Instance.listGameObject.Count / 2) + 1 > 5)

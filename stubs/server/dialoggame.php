@@ -1,1 +1,1 @@
-{"link":"https://play.example/update","text":"A new version is ready to download","linkpr":"https://play.example/promo","imgpr":"http://games.example/images/promo.png"}
+{"link":"https://play.example/update","text":"A new version is ready to download","linkpr":"https://play.example/promo","imgpr":"https://games.example/images/promo.png?w=540"}

@@ -200,6 +200,16 @@ public class PlayTests : GameTest
     {
         Play();
         ObjectGenerator generator = Find<ObjectGenerator>();
+        // A hole made in a default row takes its slot out of the numbering, so a box the snake can
+        // pay for stays in view.
+        StyleBoxFull ahead = Pool(0).OrderBy(r => r.transform.position.y).Last().GetComponent<StyleBoxFull>();
+        ahead.Reset();
+        BoxController[] boxes = Enumerable.Range(0, 5).Select(i => ahead.transform.GetChild(i).GetComponent<BoxController>()).ToArray();
+        foreach (BoxController box in boxes) box.indext = 0;
+        generator.indextBackHole = generator.indextGeneratorBackHole - 1;
+        ahead.GeneratorBox_Style();
+        Assert.Equal(0, boxes.Single(b => !b.gameObject.activeSelf).indext);
+        Assert.Contains(boxes, b => b.gameObject.activeSelf && b.indext < snake.listGameObject.Count);
         Spawn(21, 0, 1.2f);
         Run("wait 0.1");
         Assert.True(generator.checkBlackHole);
