@@ -58,7 +58,7 @@ public class OtherApp : Singleton<OtherApp>
     {
         // The format string has no placeholders, so the arguments are ignored.
         string URL = string.Format("http://status.example/status.php", Config.PLATFORM, GameHelper.GetLanguage(), Config.GAMEID, Config.VERSION);
-        UnityWebRequest www = UnityWebRequest.Get(URL);
+        using UnityWebRequest www = UnityWebRequest.Get(URL);
         yield return www.SendWebRequest();
         if (www.isNetworkError || www.isHttpError)
         {
@@ -87,7 +87,7 @@ public class OtherApp : Singleton<OtherApp>
     {
         PlayerPrefs.SetInt(KEYSHOWAPP, 1);
         string URL = string.Format("http://apps.example:7982/MiniGame/service/getfreecoin?platform={0}&gameId={1}&lang={2}", Config.PLATFORM, Config.GAMEID, GameHelper.GetLanguage());
-        UnityWebRequest www = UnityWebRequest.Get(URL);
+        using UnityWebRequest www = UnityWebRequest.Get(URL);
         yield return www.SendWebRequest();
         // Cleared before parsing, so a failed request lets a later ProcessOtherApp call try again.
         isProcessing = false;

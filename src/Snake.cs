@@ -387,6 +387,7 @@ public class Snake : Singleton<Snake>
             var item = Singleton<ObjectPools>.Instance.GetPooledObject(18, positionFinal.transform.position, Quaternion.identity);
             listGameObject.Add(item);
         }
+        GetText();
     }
     private bool CheckBHitBox()
     {

@@ -172,7 +172,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     // A real HTTP GET; GAME_SERVER, when set, takes the place of the URL's scheme, host and port.
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         string url;
@@ -197,5 +197,8 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation();
         }
+
+        // Releases the handler, as Unity does; its data can't be read after this.
+        public void Dispose() { downloadHandler = null; }
     }
 }
