@@ -35,17 +35,16 @@ public class ButtonGameOtherApp : MonoBehaviour
 		// The cache file name is the Base64 of the image URL, '/' written as '_' to keep it one
 		// file name, so each URL maps to one file.
 		// LoadImage builds the same name.
-		byte[] bytes = Encoding.UTF8.GetBytes(this.image);
-		string text = Convert.ToBase64String(bytes).Replace('/', '_');
-		string text2 = Application.persistentDataPath + this.folder + "/" + text;
-		if (!File.Exists(text2))
+		string fileName = Convert.ToBase64String(Encoding.UTF8.GetBytes(this.image)).Replace('/', '_');
+		string fullName = Application.persistentDataPath + this.folder + "/" + fileName;
+		if (!File.Exists(fullName))
 		{
 			// Not cached yet, so download it, save it, then show it.
 			base.StartCoroutine(this.LoadImage(this.image));
 		}
 		else
 		{
-			this.ReadImage(text2);
+			this.ReadImage(fullName);
 		}
 	}
 
@@ -59,16 +58,14 @@ public class ButtonGameOtherApp : MonoBehaviour
 		}
 		else
 		{
-			byte[] bytes = Encoding.UTF8.GetBytes(image);
-			string text = Convert.ToBase64String(bytes).Replace('/', '_');
-			string text2 = Application.persistentDataPath + this.folder + "/" + text;
+			string fileName = Convert.ToBase64String(Encoding.UTF8.GetBytes(image)).Replace('/', '_');
+			string fullName = Application.persistentDataPath + this.folder + "/" + fileName;
 			if (!Directory.Exists(Application.persistentDataPath + this.folder))
 			{
 				Directory.CreateDirectory(Application.persistentDataPath + this.folder);
 			}
-			byte[] data = www.downloadHandler.data;
-			File.WriteAllBytes(text2, data);
-			this.ReadImage(text2);
+			File.WriteAllBytes(fullName, www.downloadHandler.data);
+			this.ReadImage(fullName);
 		}
 		yield break;
 	}
@@ -79,15 +76,14 @@ public class ButtonGameOtherApp : MonoBehaviour
 		{
 			return;
 		}
-		byte[] data = File.ReadAllBytes(fullName);
 		Texture2D texture2D = new Texture2D(1, 1);
-		texture2D.LoadImage(data);
+		texture2D.LoadImage(File.ReadAllBytes(fullName));
 		// Skips data that decodes to no pixels.
 		if (texture2D.width <= 0 || texture2D.height <= 0)
 		{
 			return;
 		}
 		// Pivot is bottom-left, at 100 pixels per unit.
-		base.GetComponent<Image>().sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0f, 0f), 100f);
+		base.GetComponent<Image>().sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0f, 0f), 100f);
 	}
 }

@@ -49,13 +49,7 @@ public class DialogManager : Singleton<DialogManager>
 
 	private IEnumerator requestCheckShow()
 	{
-		string url = string.Format("http://games.example/dialoggame.php", new object[]
-		{
-			Config.PLATFORM,
-			GameHelper.GetLanguage(),
-			Config.GAMEID,
-			Config.VERSION
-		});
+		string url = string.Format("http://games.example/dialoggame.php", Config.PLATFORM, GameHelper.GetLanguage(), Config.GAMEID, Config.VERSION);
 		using UnityWebRequest www = UnityWebRequest.Get(url);
 		yield return www.SendWebRequest();
 		if (!www.isNetworkError && !www.isHttpError)
@@ -63,15 +57,15 @@ public class DialogManager : Singleton<DialogManager>
 			byte[] dataLoad = www.downloadHandler.data;
 			string json = Encoding.UTF8.GetString(dataLoad, 0, dataLoad.Length);
 			JSONNode rootNode = JSON.Parse(json);
-			string linkUpdate = (string)rootNode["link"];
-			string text = (string)rootNode["text"];
-			string linkAds = (string)rootNode["linkpr"];
-			string imageAds = (string)rootNode["imgpr"];
+			string linkUpdate = rootNode["link"];
+			string text = rootNode["text"];
+			string linkAds = rootNode["linkpr"];
+			string imageAds = rootNode["imgpr"];
 			// The update dialog appears only when both link and text are non-empty.
 			if (linkUpdate.Length > 0 && text.Length > 0)
 			{
 				this.dialogMINERA.SetActive(true);
-				this.textDialogMINERA.text = text.ToString();
+				this.textDialogMINERA.text = text;
 				this.linkUpgradeMINERA = linkUpdate;
 			}
 			// Cleared first, so a reply without a promotion stops the cached image from showing
@@ -80,12 +74,12 @@ public class DialogManager : Singleton<DialogManager>
 			if (linkAds.Length > 0 && imageAds.Length > 0)
 			{
 				// Same Base64-of-URL naming that LoadImage uses for the file it writes.
-				string text2 = Convert.ToBase64String(Encoding.UTF8.GetBytes(imageAds)).Replace('/', '_');
-				string path = Application.persistentDataPath + this.folder + "/" + text2;
+				string fileName = Convert.ToBase64String(Encoding.UTF8.GetBytes(imageAds)).Replace('/', '_');
+				string path = Application.persistentDataPath + this.folder + "/" + fileName;
 				PlayerPrefs.SetString(this.LINK_ADS, linkAds);
 				// The name is stored before the download finishes. ReadImage checks File.Exists,
 				// so a failed download just shows nothing.
-				PlayerPrefs.SetString(this.FILENAME_IMG_ADS, text2);
+				PlayerPrefs.SetString(this.FILENAME_IMG_ADS, fileName);
 				if (!File.Exists(path))
 				{
 					base.StartCoroutine(this.LoadImage(imageAds, linkAds));
@@ -105,15 +99,13 @@ public class DialogManager : Singleton<DialogManager>
 		}
 		else
 		{
-			byte[] bytes = Encoding.UTF8.GetBytes(image);
-			string pngTitle = Convert.ToBase64String(bytes).Replace('/', '_');
-			string fullName = Application.persistentDataPath + this.folder + "/" + pngTitle;
+			string fileName = Convert.ToBase64String(Encoding.UTF8.GetBytes(image)).Replace('/', '_');
+			string fullName = Application.persistentDataPath + this.folder + "/" + fileName;
 			if (!Directory.Exists(Application.persistentDataPath + this.folder))
 			{
 				Directory.CreateDirectory(Application.persistentDataPath + this.folder);
 			}
-			byte[] imageBytes = www.downloadHandler.data;
-			File.WriteAllBytes(fullName, imageBytes);
+			File.WriteAllBytes(fullName, www.downloadHandler.data);
 		}
 		yield break;
 	}
@@ -126,38 +118,37 @@ public class DialogManager : Singleton<DialogManager>
 		}
 		if (PlayerPrefs.HasKey(this.FILENAME_IMG_ADS))
 		{
-			string @string = PlayerPrefs.GetString(this.FILENAME_IMG_ADS);
-			string texting = Application.persistentDataPath + this.folder + "/" + @string;
+			string fileName = PlayerPrefs.GetString(this.FILENAME_IMG_ADS);
+			string fullName = Application.persistentDataPath + this.folder + "/" + fileName;
 			// An empty name means the last reply had no promotion.
-			if (@string.Length == 0 || !File.Exists(texting))
+			if (fileName.Length == 0 || !File.Exists(fullName))
 			{
 				return;
 			}
-			byte[] data = File.ReadAllBytes(texting);
 			Texture2D texture2D = new Texture2D(1, 1);
-			texture2D.LoadImage(data);
+			texture2D.LoadImage(File.ReadAllBytes(fullName));
 			if (texture2D.width <= 0 || texture2D.height <= 0)
 			{
 				return;
 			}
 			// The target Image is found by position: the first child of the first child.
-			Image component = base.transform.GetChild(0).GetChild(0).GetComponent<Image>();
-			component.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2(0f, 0f), 100f);
-			float num = (float)Screen.width;
-			float num2 = (float)Screen.height;
+			Image image = base.transform.GetChild(0).GetChild(0).GetComponent<Image>();
+			image.sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0f, 0f), 100f);
+			float screenWidth = Screen.width;
+			float screenHeight = Screen.height;
 			// Fits the image into a 1080-wide reference at the screen's aspect. On a 1080x1920
 			// screen, a 540x600 image scales by 2 to 1080x1200.
-			float num3 = 1080f / (float)texture2D.width;
-			float num4 = 1080f * num2 / (num * (float)texture2D.height);
-			if (num3 * (float)texture2D.height <= 1080f * num2 / num)
+			float scaleWidth = 1080f / texture2D.width;
+			float scaleHeight = 1080f * screenHeight / (screenWidth * texture2D.height);
+			if (scaleWidth * texture2D.height <= 1080f * screenHeight / screenWidth)
 			{
-				component.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, (float)texture2D.height * num3);
+				image.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, texture2D.height * scaleWidth);
 			}
 			else
 			{
 				// Too tall at full width, so it fits the full reference height and keeps the
 				// aspect. On a 1080x1920 screen, 540x1200 scales by 1.6 to 864x1920.
-				component.GetComponent<RectTransform>().sizeDelta = new Vector2(num4 * (float)texture2D.width, 1080f * num2 / num);
+				image.GetComponent<RectTransform>().sizeDelta = new Vector2(scaleHeight * texture2D.width, 1080f * screenHeight / screenWidth);
 			}
 			this.dialogAds.SetActive(true);
 		}
