@@ -34,17 +34,16 @@ public class OtherApp : Singleton<OtherApp>
 
     private bool checkRequestShow()
     {
-        int temp = 0;
+        int showApp = 0;
         if (PlayerPrefs.HasKey(KEYSHOWAPP))
         {
-            temp = PlayerPrefs.GetInt(KEYSHOWAPP);
+            showApp = PlayerPrefs.GetInt(KEYSHOWAPP);
         }
-        if (temp == 1)
+        if (showApp == 1)
         {
             return false;
         }
-        var result = checkInWeek();
-        if (!result)
+        if (!checkInWeek())
         {
             return false;
         }
@@ -101,9 +100,9 @@ public class OtherApp : Singleton<OtherApp>
             for (int i = 0, length = arrData.Count; i < length; i++)
             {
                 ModelApp model = new ModelApp();
-                model.name = (string)arrData[i]["name"];
-                model.link = (string)arrData[i]["linkdown"];
-                model.img = (string)arrData[i]["linkpic"];
+                model.name = arrData[i]["name"];
+                model.link = arrData[i]["linkdown"];
+                model.img = arrData[i]["linkpic"];
                 LevelGame.Instance.listApp.Add(model);
             }
             // The menu may not be loaded when the reply arrives; if it is, the new buttons are
@@ -129,10 +128,9 @@ public class OtherApp : Singleton<OtherApp>
             return;
         }
         isProcessing = true;
-        var urlRequest = checkRequestShow();
         // The list is fetched directly when the flag is set or the week has passed; otherwise the
         // status server is asked first.
-        if (!urlRequest)
+        if (!checkRequestShow())
         {
             StartCoroutine(requestListApp());
         }
