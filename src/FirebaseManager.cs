@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using UnityEngine;
 public class FirebaseManager : Singleton<FirebaseManager>
 {
-    string string1 = "game_config";
-    string string2 = "android";
+    string keyConfig = "game_config";
+    string keyPlatform = "android";
 
     string keyFull = "step_show_ads";
     string keyReward = "step_show_gift";
@@ -61,7 +61,7 @@ public class FirebaseManager : Singleton<FirebaseManager>
             FirebaseEditorExtensions.SetEditorDatabaseUrl(app, app.Options.DatabaseUrl);
         }
         FirebaseDatabase.DefaultInstance
-                .GetReference(string1).Child(string2)
+                .GetReference(keyConfig).Child(keyPlatform)
             .GetValueAsync().ContinueWith(task =>
         {
             if (task.IsFaulted)
@@ -82,7 +82,7 @@ public class FirebaseManager : Singleton<FirebaseManager>
         });
 
         FirebaseDatabase.DefaultInstance
-            .GetReference(string1).Child(string2)
+            .GetReference(keyConfig).Child(keyPlatform)
             .ValueChanged += HandleValueChanged;
     }
 
