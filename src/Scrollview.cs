@@ -61,8 +61,8 @@ public class Scrollview : Singleton<Scrollview> {
             // MessageSung.
             if (Mathf.Abs(centerObject.transform.position.x - bttn[i].transform.position.x) > 5)
             {
-                ImageSnake snake = bttn[i].GetComponent<ImageSnake>();
-                snake.imageXoay.gameObject.SetActive(false);
+                ImageSnake imageSnake = bttn[i].GetComponent<ImageSnake>();
+                imageSnake.imageXoay.gameObject.SetActive(false);
             }
             arrDistances[i] = Mathf.Abs(transform.position.x - bttn[i].transform.position.x);
         }
