@@ -40,14 +40,12 @@ public class GameHelper
     public static int GetWidthBanner()
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.helper.GameHelper");
-        int result = jc.CallStatic<int>("GetWithBanner");
-        return result;
+        return jc.CallStatic<int>("GetWithBanner");
     }
     // lấy height banner
     public static int GetHeightBanner()
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.helper.GameHelper");
-        int result = jc.CallStatic<int>("GetHeighBanner");
-        return result;
+        return jc.CallStatic<int>("GetHeighBanner");
     }
 }
