@@ -70,7 +70,7 @@ public class StyleBoxFull : MonoBehaviour
     public void GeneratorStyleFull_BlackHole()
     {
         List<int> list = new List<int> { 0, 1, 2, 3, 4 };
-        int index = Random.Range(0, 5);
+        int index = Random.Range(0, list.Count);
         Singleton<ObjectPools>.Instance.GetPooledObject(21, transform.GetChild(list[index]).transform.position, Quaternion.identity);
         Singleton<ObjectPools>.Instance.Deactivate(transform.GetChild(list[index]).gameObject);
         list.RemoveAt(index);
